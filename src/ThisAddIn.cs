@@ -19,6 +19,19 @@ namespace TonCutExcelAddIn
 
 
         /// <summary>
+        /// The handlers are made once and attached here; ThisAddIn_Shutdown detaches them.
+        /// </summary>
+        private void ThisAddIn_Startup(object sender, System.EventArgs e)
+        {
+            theTempFiles = new List<String>();
+            theOnWorkbookActivateCb = new Excel.AppEvents_WorkbookActivateEventHandler(OnWorkbookActivate);
+            theOnWorksheetActivateCb = new Excel.AppEvents_SheetActivateEventHandler(OnWorksheetActivate);
+            theOnSelectionChangeCb = new Excel.DocEvents_SelectionChangeEventHandler(OnSelectionChange);
+            Application.WorkbookActivate += theOnWorkbookActivateCb;
+            Application.SheetActivate += theOnWorksheetActivateCb;
+        }
+
+        /// <summary>
         /// Handlers are detached before the fields are cleared, so no late event reaches a cleared
         /// field.
         /// </summary>

@@ -2,7 +2,7 @@ using Microsoft.Office.Tools.Ribbon;
 
 namespace TonCutExcelAddIn
 {
-    public partial class ThisRibbonCollection 
+    public partial class ThisRibbonCollection : RibbonReadOnlyCollection
     {
         /// <summary>
         /// This typed access lets CheckSelection toggle the selection button.
