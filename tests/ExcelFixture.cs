@@ -127,8 +127,8 @@ namespace TonCutExcelAddIn.Tests
         }
 
         /// <summary>
-        /// Opens a workbook in the host and runs its commands, then clicks a button with a recorder
-        /// as the per-user TonCut, and returns the workbook that TonCut was started with.
+        /// Opens a workbook in the host and runs the commands, none of which may show a box, with a
+        /// recorder as the per-user TonCut, and returns the workbook that TonCut was started with.
         /// </summary>
         public Workbook Export(String aFilename, params String[] aCommands)
         {
