@@ -49,10 +49,16 @@ namespace TonCutExcelAddIn
             theOnSelectionChangeCb = null;
 
             // Every temporary copy made this session is removed here, including ones whose launch
-            // found no install.
+            // found no install or failed. One that another program still holds open is left.
             foreach (String item in theTempFiles)
             {
-                File.Delete(item);
+                try
+                {
+                    File.Delete(item);
+                }
+                catch (IOException)
+                {
+                }
             }
 
             theActiveWorksheet = null;
@@ -111,7 +117,7 @@ namespace TonCutExcelAddIn
             if (selection is Excel.Range)
             {
                 Excel.Range range = selection as Excel.Range;
-                selectionValid = (range.Cells.Count > 1);
+                selectionValid = (Convert.ToInt64(range.Cells.CountLarge) > 1);
             }
             Globals.Ribbons.Ribbon1.bExportSelection.Enabled = selectionValid;
         }
@@ -143,17 +149,21 @@ namespace TonCutExcelAddIn
             if (sourceBook != null)
             {
                 Excel.Workbook destinationBook = Application.Workbooks.Add();
-                // Each sheet is inserted before sheet 1, walking from last to first, so the copies
-                // end up in source order ahead of the new workbook's default sheets. For source
-                // A,B,C this gives C, then B,C, then A,B,C.
+                // Each worksheet is inserted before sheet 1, walking from last to first, so the
+                // copies end up in source order ahead of the new workbook's default sheets. For
+                // source A,B,C this gives C, then B,C, then A,B,C. Chart sheets hold no cells and
+                // are left out.
                 for (int i = sourceBook.Sheets.Count; i > 0; i--)
                 {
-                    Excel.Worksheet sheet = (Excel.Worksheet)sourceBook.Sheets[i];
-                    sheet.Copy(destinationBook.Sheets[1]);
+                    Excel.Worksheet sheet = sourceBook.Sheets[i] as Excel.Worksheet;
+                    if (sheet != null)
+                    {
+                        sheet.Copy(destinationBook.Sheets[1]);
+                    }
                 }
                 // This deletes from the end, so indexes stay valid. Whatever lies past the copied
                 // sheets is a default sheet from Workbooks.Add.
-                for (int i = destinationBook.Sheets.Count; i > sourceBook.Sheets.Count; i--)
+                for (int i = destinationBook.Sheets.Count; i > sourceBook.Worksheets.Count; i--)
                 {
                     ((Excel.Worksheet)destinationBook.Sheets[i]).Delete();
                 }
@@ -163,9 +173,9 @@ namespace TonCutExcelAddIn
                 destinationBook.SaveAs(destinationFilename, Excel.XlFileFormat.xlOpenXMLWorkbook, missing, missing, false, false, Excel.XlSaveAsAccessMode.xlExclusive, missing, missing, missing, missing, missing);
                 destinationBook.Close(false, missing, missing);
                 destinationBook = null;
-                DoExport(destinationFilename);
-                // Recorded so ThisAddIn_Shutdown deletes it.
+                // Recorded so ThisAddIn_Shutdown deletes it, even when TonCut fails to start.
                 theTempFiles.Add(destinationFilename);
+                DoExport(destinationFilename);
             }
             else
             {
@@ -178,7 +188,7 @@ namespace TonCutExcelAddIn
             Excel.Workbook sourceBook = Application.ActiveWorkbook;
             if (sourceBook != null)
             {
-                Excel.Worksheet sheet = (Excel.Worksheet)sourceBook.ActiveSheet;
+                Excel.Worksheet sheet = sourceBook.ActiveSheet as Excel.Worksheet;
                 if (sheet == null)
                 {
                     MessageBox.Show(Properties.Resources.NoActiveSheet, Properties.Resources.ExportToTonCut, MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -201,8 +211,8 @@ namespace TonCutExcelAddIn
                 destinationSheet = null;
                 destinationBook.Close(false, missing, missing);
                 destinationBook = null;
-                DoExport(destinationFilename);
                 theTempFiles.Add(destinationFilename);
+                DoExport(destinationFilename);
             }
             else
             {
@@ -276,8 +286,8 @@ namespace TonCutExcelAddIn
                 destinationSheet = null;
                 destinationBook.Close(false, missing, missing);
                 destinationBook = null;
-                DoExport(destinationFilename);
                 theTempFiles.Add(destinationFilename);
+                DoExport(destinationFilename);
             }
             else
             {

@@ -78,7 +78,7 @@ namespace TonCutExcelAddIn.Tests
             Workbook book = new Microsoft.Office.Interop.Excel.Application().Workbooks.Add();
             foreach (String name in aSheetNames)
             {
-                Worksheet sheet = book.Sheets.Add(null, null, 1, null);
+                Worksheet sheet = (Worksheet)book.Sheets.Add(null, null, 1, null);
                 sheet.Name = name;
                 object[,] values = new object[4, 30];
                 for (int row = 0; row < 4; row++)

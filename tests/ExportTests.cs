@@ -44,20 +44,20 @@ namespace TonCutExcelAddIn.Tests
             String source = theFixture.Workbook("Summary", "Sheet1");
             Workbook exported = theFixture.Export(source, "sheet Sheet1", "click Export Sheet");
             Assert.Equal(new[] { "Sheet1" }, ExcelFixture.Names(exported));
-            Worksheet original = new Application().Workbooks.Open(source).Sheets[2];
-            Assert.Equal(original.get_Range("A1", "AE5").Value2, exported.Sheets[1].get_Range("A1", "AE5").Value2);
+            Worksheet original = (Worksheet)new Application().Workbooks.Open(source).Sheets[2];
+            Assert.Equal(original.get_Range("A1", "AE5").Value2, ((Worksheet)exported.Sheets[1]).get_Range("A1", "AE5").Value2);
         }
 
         [Fact]
-        public void ExportAllExportsEverySheetInOrder()
+        public void ExportAllExportsEveryWorksheetInOrder()
         {
             String source = theFixture.Workbook("North", "South", "East");
-            Workbook exported = theFixture.Export(source, "sheet South", "click Export All");
+            Workbook exported = theFixture.Export(source, "chart", "sheet South", "click Export All");
             Assert.Equal(new[] { "North", "South", "East" }, ExcelFixture.Names(exported));
             Workbook original = new Application().Workbooks.Open(source);
             for (int i = 1; i <= 3; i++)
             {
-                Assert.Equal(original.Sheets[i].get_Range("A1", "AE5").Value2, exported.Sheets[i].get_Range("A1", "AE5").Value2);
+                Assert.Equal(((Worksheet)original.Sheets[i]).get_Range("A1", "AE5").Value2, ((Worksheet)exported.Sheets[i]).get_Range("A1", "AE5").Value2);
             }
         }
 
@@ -67,10 +67,10 @@ namespace TonCutExcelAddIn.Tests
             String source = theFixture.Workbook("Wide");
             Workbook exported = theFixture.Export(source, "select B2:AC4", "click Export Selection");
             Assert.Equal(new[] { "Wide" }, ExcelFixture.Names(exported));
-            Worksheet original = new Application().Workbooks.Open(source).Sheets[1];
-            Assert.Equal(original.get_Range("B2", "AC4").Value2, exported.Sheets[1].get_Range("A1", "AB3").Value2);
-            Assert.All(((Array)exported.Sheets[1].get_Range("AC1", "AC4").Value2).Cast<object>(), Assert.Null);
-            Assert.All(((Array)exported.Sheets[1].get_Range("A4", "AC4").Value2).Cast<object>(), Assert.Null);
+            Worksheet original = (Worksheet)new Application().Workbooks.Open(source).Sheets[1];
+            Assert.Equal(original.get_Range("B2", "AC4").Value2, ((Worksheet)exported.Sheets[1]).get_Range("A1", "AB3").Value2);
+            Assert.All(((Array)((Worksheet)exported.Sheets[1]).get_Range("AC1", "AC4").Value2).Cast<object>(), Assert.Null);
+            Assert.All(((Array)((Worksheet)exported.Sheets[1]).get_Range("A4", "AC4").Value2).Cast<object>(), Assert.Null);
         }
     }
 }

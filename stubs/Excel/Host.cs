@@ -1,6 +1,6 @@
 // A plain stand-in for the Excel program, not Excel itself: it loads an add-in as Excel does, then
 // takes typed commands, one a line, and prints the ribbon after loading and after each command:
-//   open FILE.xlsx | sheet NAME | select B2:D4 | click LABEL | quit
+//   open FILE.xlsx | sheet NAME | chart | select B2:D4 | click LABEL | quit
 using System;
 using System.Linq;
 using System.Reflection;
@@ -56,9 +56,12 @@ namespace ExcelHost
                 case "sheet":
                     book.Sheets.theList.First(s => s.Name == argument).Activate();
                     break;
+                case "chart":
+                    book.Sheets.Add(null, null, 1, XlSheetType.xlChart).Activate();
+                    break;
                 case "select":
                     String[] cells = argument.Split(':');
-                    book.ActiveSheet.get_Range(cells[0], cells[cells.Length - 1]).Select();
+                    ((Worksheet)book.ActiveSheet).get_Range(cells[0], cells[cells.Length - 1]).Select();
                     break;
                 case "click":
                     Buttons().First(b => b.Label == argument).PerformClick();
@@ -67,7 +70,7 @@ namespace ExcelHost
                     theAddIn.OnShutdown();
                     return false;
                 default:
-                    Console.WriteLine("Commands: open FILE.xlsx, sheet NAME, select B2:D4, click LABEL, quit");
+                    Console.WriteLine("Commands: open FILE.xlsx, sheet NAME, chart, select B2:D4, click LABEL, quit");
                     break;
             }
             return true;

@@ -24,6 +24,11 @@ namespace Microsoft.Office.Interop.Excel
         xlExclusive = 3
     }
 
+    public enum XlSheetType
+    {
+        xlChart = -4109
+    }
+
     /// <summary>
     /// The running Excel: its workbooks, the active one and its selection.
     /// </summary>
@@ -46,7 +51,7 @@ namespace Microsoft.Office.Interop.Excel
         public Workbook ActiveWorkbook { get; private set; }
 
         /// <summary>
-        /// The selected range of the active workbook's active sheet.
+        /// The selection of the active workbook's active sheet: a range, or a chart sheet's chart.
         /// </summary>
         public object Selection
         {
@@ -59,7 +64,7 @@ namespace Microsoft.Office.Interop.Excel
             WorkbookActivate?.Invoke(aWorkbook);
         }
 
-        internal void Activate(Worksheet aSheet)
+        internal void Activate(Sheet aSheet)
         {
             SheetActivate?.Invoke(aSheet);
         }
@@ -128,7 +133,20 @@ namespace Microsoft.Office.Interop.Excel
 
         public Sheets Sheets { get; private set; }
 
-        public Worksheet ActiveSheet { get; internal set; }
+        public Sheet ActiveSheet { get; internal set; }
+
+        /// <summary>
+        /// The worksheets alone, without the chart sheets.
+        /// </summary>
+        public Sheets Worksheets
+        {
+            get
+            {
+                Sheets worksheets = new Sheets(this);
+                worksheets.theList.AddRange(Sheets.theList.OfType<Worksheet>());
+                return worksheets;
+            }
+        }
 
         /// <summary>
         /// Writes the sheets in order, each with its cells from A1, as an .xlsx.
@@ -168,7 +186,7 @@ namespace Microsoft.Office.Interop.Excel
     public class Sheets
     {
         private Workbook theWorkbook;
-        internal List<Worksheet> theList = new List<Worksheet>();
+        internal List<Sheet> theList = new List<Sheet>();
 
         internal Sheets(Workbook aWorkbook)
         {
@@ -183,32 +201,70 @@ namespace Microsoft.Office.Interop.Excel
         /// <summary>
         /// The sheet at a 1-based index.
         /// </summary>
-        public Worksheet this[int aIndex]
+        public Sheet this[int aIndex]
         {
             get { return theList[aIndex - 1]; }
         }
 
         /// <summary>
-        /// Adds one blank sheet at the end, under the first free default name.
+        /// Adds one blank sheet at the end, a chart sheet for xlChart, under the first free default
+        /// name.
         /// </summary>
-        public Worksheet Add(object aBefore, object aAfter, object aCount, object aType)
+        public Sheet Add(object aBefore, object aAfter, object aCount, object aType)
         {
+            String prefix = XlSheetType.xlChart.Equals(aType) ? "Chart" : "Sheet";
             int number = 1;
-            while (theList.Any(s => s.Name == "Sheet" + number))
+            while (theList.Any(s => s.Name == prefix + number))
             {
                 number++;
             }
-            Worksheet sheet = new Worksheet(theWorkbook, "Sheet" + number);
+            Sheet sheet = prefix == "Chart" ? (Sheet)new Chart(theWorkbook, prefix + number) : new Worksheet(theWorkbook, prefix + number);
             theList.Add(sheet);
             return sheet;
         }
     }
 
-    public class Worksheet
+    /// <summary>
+    /// What worksheets and chart sheets share here: a name, a workbook and a selection.
+    /// </summary>
+    public abstract class Sheet
     {
-        private Workbook theWorkbook;
+        internal Workbook theWorkbook;
+        internal object theSelection;
+
+        public String Name { get; set; }
+
+        public void Delete()
+        {
+            theWorkbook.Sheets.theList.Remove(this);
+        }
+
+        /// <summary>
+        /// Makes this the active sheet of its workbook, as a user does.
+        /// </summary>
+        public void Activate()
+        {
+            theWorkbook.ActiveSheet = this;
+            theWorkbook.Application.Activate(this);
+        }
+    }
+
+    /// <summary>
+    /// A chart sheet: it holds no cells, and while it is active its chart is the selection.
+    /// </summary>
+    public class Chart : Sheet
+    {
+        internal Chart(Workbook aWorkbook, String aName)
+        {
+            theWorkbook = aWorkbook;
+            Name = aName;
+            theSelection = this;
+        }
+    }
+
+    public class Worksheet : Sheet
+    {
         private Dictionary<Tuple<int, int>, object> theCells = new Dictionary<Tuple<int, int>, object>();
-        internal Range theSelection;
 
         internal Worksheet(Workbook aWorkbook, String aName)
         {
@@ -219,8 +275,6 @@ namespace Microsoft.Office.Interop.Excel
 
         public event DocEvents_SelectionChangeEventHandler SelectionChange;
 
-        public String Name { get; set; }
-
         /// <summary>
         /// Puts a copy of this sheet before aBefore, in that sheet's workbook, named "Name (2)" when
         /// its name is taken there.
@@ -228,7 +282,7 @@ namespace Microsoft.Office.Interop.Excel
         public void Copy(object aBefore)
         {
             Worksheet before = (Worksheet)aBefore;
-            List<Worksheet> sheets = before.theWorkbook.Sheets.theList;
+            List<Sheet> sheets = before.theWorkbook.Sheets.theList;
             String name = Name;
             for (int number = 2; sheets.Any(s => s.Name == name); number++)
             {
@@ -237,11 +291,6 @@ namespace Microsoft.Office.Interop.Excel
             Worksheet copy = new Worksheet(before.theWorkbook, name);
             copy.theCells = new Dictionary<Tuple<int, int>, object>(theCells);
             sheets.Insert(sheets.IndexOf(before), copy);
-        }
-
-        public void Delete()
-        {
-            theWorkbook.Sheets.theList.Remove(this);
         }
 
         /// <summary>
@@ -260,15 +309,6 @@ namespace Microsoft.Office.Interop.Excel
             Range first = Range.Parse(this, (String)aCell1);
             Range last = Range.Parse(this, (String)aCell2);
             return new Range(this, first.theTop, first.theLeft, last.theTop, last.theLeft);
-        }
-
-        /// <summary>
-        /// Makes this the active sheet of its workbook, as a user does.
-        /// </summary>
-        public void Activate()
-        {
-            theWorkbook.ActiveSheet = this;
-            theWorkbook.Application.Activate(this);
         }
 
         internal void Select(Range aRange)
@@ -352,9 +392,17 @@ namespace Microsoft.Office.Interop.Excel
             get { return new Range(theSheet, theTop, theLeft, theTop, theRight); }
         }
 
+        /// <summary>
+        /// Overflows, as Excel's does, past the 32-bit range; CountLarge does not.
+        /// </summary>
         public int Count
         {
-            get { return (theBottom - theTop + 1) * (theRight - theLeft + 1); }
+            get { return checked((theBottom - theTop + 1) * (theRight - theLeft + 1)); }
+        }
+
+        public object CountLarge
+        {
+            get { return (long)(theBottom - theTop + 1) * (theRight - theLeft + 1); }
         }
 
         /// <summary>
