@@ -68,9 +68,10 @@ namespace TonCutExcelAddIn.Tests
             Workbook exported = theFixture.Export(source, "select B2:AC4", "click Export Selection");
             Assert.Equal(new[] { "Wide" }, ExcelFixture.Names(exported));
             Worksheet original = (Worksheet)new Application().Workbooks.Open(source).Sheets[1];
-            Assert.Equal(original.get_Range("B2", "AC4").Value2, ((Worksheet)exported.Sheets[1]).get_Range("A1", "AB3").Value2);
-            Assert.All(((Array)((Worksheet)exported.Sheets[1]).get_Range("AC1", "AC4").Value2).Cast<object>(), Assert.Null);
-            Assert.All(((Array)((Worksheet)exported.Sheets[1]).get_Range("A4", "AC4").Value2).Cast<object>(), Assert.Null);
+            Worksheet copy = (Worksheet)exported.Sheets[1];
+            Assert.Equal(original.get_Range("B2", "AC4").Value2, copy.get_Range("A1", "AB3").Value2);
+            Assert.All(((Array)copy.get_Range("AC1", "AC4").Value2).Cast<object>(), Assert.Null);
+            Assert.All(((Array)copy.get_Range("A4", "AC4").Value2).Cast<object>(), Assert.Null);
         }
     }
 }

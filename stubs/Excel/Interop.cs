@@ -212,13 +212,14 @@ namespace Microsoft.Office.Interop.Excel
         /// </summary>
         public Sheet Add(object aBefore, object aAfter, object aCount, object aType)
         {
-            String prefix = XlSheetType.xlChart.Equals(aType) ? "Chart" : "Sheet";
+            Boolean chart = XlSheetType.xlChart.Equals(aType);
+            String prefix = chart ? "Chart" : "Sheet";
             int number = 1;
             while (theList.Any(s => s.Name == prefix + number))
             {
                 number++;
             }
-            Sheet sheet = prefix == "Chart" ? (Sheet)new Chart(theWorkbook, prefix + number) : new Worksheet(theWorkbook, prefix + number);
+            Sheet sheet = chart ? (Sheet)new Chart(theWorkbook, prefix + number) : new Worksheet(theWorkbook, prefix + number);
             theList.Add(sheet);
             return sheet;
         }
@@ -231,6 +232,12 @@ namespace Microsoft.Office.Interop.Excel
     {
         internal Workbook theWorkbook;
         internal object theSelection;
+
+        protected Sheet(Workbook aWorkbook, String aName)
+        {
+            theWorkbook = aWorkbook;
+            Name = aName;
+        }
 
         public String Name { get; set; }
 
@@ -254,10 +261,8 @@ namespace Microsoft.Office.Interop.Excel
     /// </summary>
     public class Chart : Sheet
     {
-        internal Chart(Workbook aWorkbook, String aName)
+        internal Chart(Workbook aWorkbook, String aName) : base(aWorkbook, aName)
         {
-            theWorkbook = aWorkbook;
-            Name = aName;
             theSelection = this;
         }
     }
@@ -266,10 +271,8 @@ namespace Microsoft.Office.Interop.Excel
     {
         private Dictionary<Tuple<int, int>, object> theCells = new Dictionary<Tuple<int, int>, object>();
 
-        internal Worksheet(Workbook aWorkbook, String aName)
+        internal Worksheet(Workbook aWorkbook, String aName) : base(aWorkbook, aName)
         {
-            theWorkbook = aWorkbook;
-            Name = aName;
             theSelection = new Range(this, 1, 1, 1, 1);
         }
 
