@@ -40,14 +40,12 @@ namespace TonCutExcelAddIn
         /// </summary>
         private void bExportAllClick(object sender, RibbonControlEventArgs e)
         {
-            ThisAddIn theAddIn = Globals.ThisAddIn;
-            theAddIn.ExportAll();
+            Globals.ThisAddIn.ExportAll();
         }
 
         private void bExportSheet_Click(object sender, RibbonControlEventArgs e)
         {
-            ThisAddIn theAddIn = Globals.ThisAddIn;
-            theAddIn.ExportSheet();
+            Globals.ThisAddIn.ExportSheet();
         }
 
         /// <summary>
@@ -55,8 +53,7 @@ namespace TonCutExcelAddIn
         /// </summary>
         private void bExportSelection_Click(object sender, RibbonControlEventArgs e)
         {
-            ThisAddIn theAddIn = Globals.ThisAddIn;
-            theAddIn.ExportSelection();
+            Globals.ThisAddIn.ExportSelection();
         }
 
         /// <summary>
