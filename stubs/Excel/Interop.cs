@@ -400,7 +400,7 @@ namespace Microsoft.Office.Interop.Excel
         /// </summary>
         public int Count
         {
-            get { return checked((theBottom - theTop + 1) * (theRight - theLeft + 1)); }
+            get { return checked((int)(long)CountLarge); }
         }
 
         public object CountLarge
